@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class SuspensionHandler : MonoBehaviour
+{
+    void Awake()
+    {
+    }
+
+    void Suspending()
+    {
+    }
+}
