@@ -51,6 +51,7 @@ public class LocalizeFont : MonoBehaviour
 
     protected virtual void ChangeHandler(Locale value)
     {
+        SwitchAlignment(value);
         FontService fontService = ServiceLocator.Get<FontService>();
         // Codes are matched exactly; any other code, including "zh-Hant", falls through to
         // latinFont.

@@ -1,0 +1,7 @@
+/// <summary>
+/// Platforms that can have their own gamepad button texts.
+/// </summary>
+public enum Platforms
+{
+    WindowsStandalone
+}

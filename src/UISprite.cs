@@ -1,0 +1,12 @@
+/// <summary>
+/// UI sprites loaded from Resources; <see cref="UISpritesDataProvider"/> gives each one's path.
+/// </summary>
+public enum UISprite
+{
+    CategorySelectedButton,
+    ForewordScreenBackground,
+    OpeningLogoImage,
+    LegalScreenOutline,
+    ButtonOutline,
+    PopupBackground
+}
