@@ -15,5 +15,16 @@ namespace BinaryCharm.UI.TextColorButtons
     public class TMP_TextColorButton : UnityEngine.UI.Button
     {
         public TextColorBlock textColors { get; set; }
+
+        /// <summary>
+        /// Colours the button's text by its state: selected or normal.
+        /// </summary>
+        private void Update()
+        {
+            foreach (var text in GetComponentsInChildren<TMPro.TMP_Text>())
+            {
+                text.color = IsSelected ? textColors.textSelectedColor : textColors.textNormalColor;
+            }
+        }
     }
 }

@@ -129,7 +129,7 @@ namespace UnityEngine.UI
     {
         public bool interactable { get; set; } = true;
         public Navigation navigation { get; set; } = new Navigation { mode = Navigation.Mode.Automatic };
-        public ColorBlock colors { get; set; }
+        public ColorBlock colors { get; set; } = new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.white, selectedColor = Color.white };
 
         internal bool CanSelect => interactable && isActiveAndEnabled;
 
@@ -163,7 +163,9 @@ namespace UnityEngine.UI
             }
         }
 
-        internal override string Describe() => interactable ? null : "not interactable";
+        internal bool IsSelected => EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject;
+
+        internal override string Describe() => $"button {(IsSelected ? colors.selectedColor : colors.normalColor)}{(interactable ? "" : ", not interactable")}";
     }
 
     public class Button : Selectable, ISubmitHandler, IPointerClickHandler
@@ -181,7 +183,6 @@ namespace UnityEngine.UI
             }
         }
 
-        internal override string Describe() => interactable ? "button" : "button, not interactable";
     }
 }
 
