@@ -101,7 +101,7 @@ public class MenuScene
                     break;
                 case "point":
                 case "click":
-                    Pointer(words[1], words[0] == "click");
+                    Pointer(string.Join(" ", words, 1, words.Length - 1), words[0] == "click");
                     break;
                 case "scheme":
                     InputManager.TrySetControlScheme(Enum.Parse<InputManager.ControlScheme>(words[1]));
@@ -387,8 +387,11 @@ public class MenuScene
         }
 
         var buttonLabel = Make("Key", hint.transform).AddComponent<TextMeshProUGUI>();
-        buttonLabel.text = buttonText;
-        if (gamepad)
+        if (!gamepad)
+        {
+            buttonLabel.text = buttonText;
+        }
+        else
         {
             var pair = new GamepadButtonTextByPlatform.PlatformStringPair { platform = Platforms.WindowsStandalone, text = buttonText };
             Add<GamepadButtonTextByPlatform>(buttonLabel.gameObject, "platformStrings", new List<GamepadButtonTextByPlatform.PlatformStringPair> { pair },
