@@ -85,25 +85,10 @@ public abstract class SceneTest : IDisposable
 
     protected static GameObject Find(string name) => Host.Find(name);
 
-    protected static T Get<T>(string name) => FindAny(name).GetComponent<T>();
-
     /// <summary>
-    /// The named object of the scene, active or not.
+    /// A component of the named object of the scene, active or not.
     /// </summary>
-    protected static GameObject FindAny(string name)
-    {
-        return new[] { "Canvas", "InputManager", "Jukebox" }.Select(root => FindBelow(Find(root).transform, name)).FirstOrDefault(go => go != null);
-    }
-
-    private static GameObject FindBelow(Transform transform, string name)
-    {
-        if (transform.name == name)
-        {
-            return transform.gameObject;
-        }
-
-        return Enumerable.Range(0, transform.childCount).Select(i => FindBelow(transform.GetChild(i), name)).FirstOrDefault(go => go != null);
-    }
+    protected static T Get<T>(string name) => Host.Find(name, true).GetComponent<T>();
 
     /// <summary>
     /// The hints the button strip shows now.

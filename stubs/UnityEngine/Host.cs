@@ -131,11 +131,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The active object of the scene with this name, or null.
+        /// The active object of the scene with this name (or any, with includeInactive), or null.
         /// </summary>
-        public static GameObject Find(string name)
+        public static GameObject Find(string name, bool includeInactive = false)
         {
-            return Roots.SelectMany(root => root.Subtree()).FirstOrDefault(go => go.activeInHierarchy && go.name == name);
+            return Roots.SelectMany(root => root.Subtree()).FirstOrDefault(go => (includeInactive || go.activeInHierarchy) && go.name == name);
         }
 
         /// <summary>
