@@ -16,8 +16,6 @@ public class JobTests : SceneTest
     private static readonly string[] MainHints = { "ChangeTrackButtonsHint", "TrackListHint", "TogglePauseMusicHint", "QuitHint" };
     private static readonly string[] TrackListHints = { "ChangeTrackButtonsHint", "TogglePauseMusicHint", "ExportHint", "BackHint" };
 
-    private static string ImageShown => Find("MediaImage")?.GetComponent<Image>().sprite.name;
-
     [Fact]
     public void IntroPanelsShowInTurnOnTheConfiguredColourThenTheLegalScreen()
     {

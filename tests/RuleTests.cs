@@ -13,8 +13,6 @@ using Xunit;
 /// </summary>
 public class RuleTests : SceneTest
 {
-    private static string ImageShown => Find("MediaImage")?.GetComponent<Image>().sprite.name;
-
     [Fact]
     public void LegalLinksOpenTheirAddressesAndClearingTheFlagShowsTheScreenAgain()
     {

@@ -102,6 +102,8 @@ public abstract class SceneTest : IDisposable
 
     protected static string Selected => UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject?.name;
 
+    protected static string ImageShown => Find("MediaImage")?.GetComponent<UnityEngine.UI.Image>().sprite.name;
+
     protected static string Playing => Get<AudioSource>("Jukebox").clip?.name;
 
     public void Dispose()
