@@ -47,8 +47,7 @@ public class MenuScene
 
     private PlayerInput playerInput;
     private GraphicRaycaster raycaster;
-
-    public InputManager InputManager { get; private set; }
+    private InputManager inputManager;
 
     /// <summary>
     /// Starts afresh on this Assets folder and PlayerPrefs file, builds the scene and wakes it.
@@ -104,7 +103,7 @@ public class MenuScene
                     Pointer(string.Join(" ", words, 1, words.Length - 1), words[0] == "click");
                     break;
                 case "scheme":
-                    InputManager.TrySetControlScheme(Enum.Parse<InputManager.ControlScheme>(words[1]));
+                    inputManager.TrySetControlScheme(Enum.Parse<InputManager.ControlScheme>(words[1]));
                     Frames(1);
                     break;
                 case "screen":
@@ -309,9 +308,9 @@ public class MenuScene
 
         // The strip is a child of the input manager's object, which broadcasts control changes.
         playerInput = inputObject.AddComponent<PlayerInput>();
-        InputManager = inputObject.AddComponent<InputManager>();
+        inputManager = inputObject.AddComponent<InputManager>();
         inputObject.AddComponent<DebugInputHandler>();
-        playerInput.onControlsChanged += input => InputManager.OnControlsChanged();
+        playerInput.onControlsChanged += input => inputManager.OnControlsChanged();
         var strip = Make("ButtonStrip", inputObject.transform, false);
         var stripManager = strip.AddComponent<ButtonStripManager>();
         stripManager.mouseBar = Bar(strip.transform, "MouseBar", false);
@@ -321,9 +320,9 @@ public class MenuScene
         Set(jukebox, "_audioSource", jukeboxObject.GetComponent<AudioSource>(), "trackListNavigation", trackListNavigation,
             "trackInfoDialog", trackPopup, "trackText", trackText, "exportConfirmDialog", exportDialog, "soundtrackFilesizeText", soundtrackSize);
         Set(populate, "_jukeBox", jukebox);
-        Set(InputManager, "screensByPriority", new List<GameObject> { quit, export, trackList, loading, legal, splash, main, foreword, viewer },
+        Set(inputManager, "screensByPriority", new List<GameObject> { quit, export, trackList, loading, legal, splash, main, foreword, viewer },
             "playerInput", playerInput, "graphicRaycaster", raycaster, "jukebox", jukebox);
-        Add<ServiceInitializer>(services, "buttonStripManager", stripManager, "inputManager", InputManager);
+        Add<ServiceInitializer>(services, "buttonStripManager", stripManager, "inputManager", inputManager);
 
         // Art, video tour and slideshow share the media viewer; the track list and the buttons
         // initializer use the controller without being screens.
@@ -367,7 +366,7 @@ public class MenuScene
             var hint = Hint(bar.transform, $"{option}Hint", key, gamepad ? pad : keyboard, gamepad, null);
             if (!gamepad && option != ButtonStripRightOption.Accept)
             {
-                hint.AddComponent<Button>().onClick.AddListener(InputManager.GoBack);
+                hint.AddComponent<Button>().onClick.AddListener(inputManager.GoBack);
                 SpriteImage(hint.transform, "Outline", UISprite.ButtonOutline);
             }
 

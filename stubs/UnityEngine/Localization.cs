@@ -31,8 +31,6 @@ namespace UnityEngine.Localization
         {
             Identifier = new LocaleIdentifier(code);
         }
-
-        public override string ToString() => Identifier.Code;
     }
 
     [Serializable]

@@ -245,19 +245,11 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
 
-        public Transform parent
-        {
-            get => parentTransform;
-            set => SetParent(value);
-        }
+        public Transform parent => parentTransform;
 
         public int childCount => children.Count;
 
-        public Vector3 position
-        {
-            get => parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition);
-            set => localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value);
-        }
+        public Vector3 position => parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition);
 
         internal Transform Root => parentTransform == null ? this : parentTransform.Root;
 

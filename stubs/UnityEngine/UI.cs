@@ -50,7 +50,7 @@ namespace UnityEngine.UI
 {
     public class Graphic : MonoBehaviour
     {
-        public virtual Color color { get; set; } = Color.white;
+        public Color color { get; set; } = Color.white;
     }
 
     public class Image : Graphic

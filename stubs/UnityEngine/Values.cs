@@ -22,8 +22,6 @@ namespace UnityEngine
 
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Vector3
@@ -54,7 +52,6 @@ namespace UnityEngine
         public float xMax { get; set; }
         public float yMax { get; set; }
 
-        public float width => xMax - xMin;
         public float height => yMax - yMin;
 
         public Vector2 min
@@ -80,12 +77,10 @@ namespace UnityEngine
 
     public struct Bounds
     {
-        public Vector3 center { get; }
         public Vector3 size { get; }
 
         public Bounds(Vector3 center, Vector3 size)
         {
-            this.center = center;
             this.size = size;
         }
     }
