@@ -16,6 +16,7 @@ namespace UnityEngine
     {
         private static int lastId;
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        private static readonly Dictionary<Type, int> executionOrders = new Dictionary<Type, int>();
 
         internal static readonly List<GameObject> Roots = new List<GameObject>();
         internal static readonly List<Coroutine> Coroutines = new List<Coroutine>();
@@ -301,7 +302,18 @@ namespace UnityEngine
         private static List<Behaviour> LiveBehaviours(bool all = false)
         {
             return SceneComponents().OfType<Behaviour>().Where(b => all ? b.gameObject.IsLive : b.IsLive)
-                .OrderBy(b => b.GetType().GetCustomAttribute<DefaultExecutionOrder>()?.order ?? 0).ToList();
+                .OrderBy(ExecutionOrder).ToList();
+        }
+
+        private static int ExecutionOrder(Behaviour behaviour)
+        {
+            Type type = behaviour.GetType();
+            if (!executionOrders.TryGetValue(type, out int order))
+            {
+                executionOrders[type] = order = type.GetCustomAttribute<DefaultExecutionOrder>()?.order ?? 0;
+            }
+
+            return order;
         }
 
         private static void RunEach(string methodName)
