@@ -39,7 +39,7 @@ namespace UnityEngine
         /// </summary>
         public static ResourceRequest LoadAsync(string path)
         {
-            return new ResourceRequest(FindFile(path));
+            return new ResourceRequest(FindFile(path), typeof(Object));
         }
 
         /// <summary>
@@ -57,17 +57,19 @@ namespace UnityEngine
     public class ResourceRequest : AsyncOperation
     {
         private readonly string file;
+        private readonly Type type;
 
         public Object asset { get; private set; }
 
-        internal ResourceRequest(string file)
+        internal ResourceRequest(string file, Type type)
         {
             this.file = file;
+            this.type = type;
         }
 
         internal override void Finish()
         {
-            asset = AssetFiles.Load(file, typeof(Object));
+            asset = AssetFiles.Load(file, type);
         }
     }
 
@@ -128,22 +130,10 @@ namespace UnityEngine
         }
     }
 
-    public class AssetBundleRequest : AsyncOperation
+    public class AssetBundleRequest : ResourceRequest
     {
-        private readonly string file;
-        private readonly Type type;
-
-        public Object asset { get; private set; }
-
-        internal AssetBundleRequest(string file, Type type)
+        internal AssetBundleRequest(string file, Type type) : base(file, type)
         {
-            this.file = file;
-            this.type = type;
-        }
-
-        internal override void Finish()
-        {
-            asset = AssetFiles.Load(file, type);
         }
     }
 
