@@ -43,7 +43,7 @@ public class Jukebox : MonoBehaviour
 	
 	public static readonly string AUDIO_TRACKS_RESOURCE_PATH = "Generated/AudioTracks";
 	private static readonly string SOUNDTRACK_DATA_RESOURCE_PATH = "Generated/SoundtrackData";
-	private static readonly string ORIGINAL_SOUNDTRACK_PATH = Path.Combine(Application.dataPath, "00_TemplateResources/Soundtrack");
+	private static string ORIGINAL_SOUNDTRACK_PATH => Path.Combine(Application.dataPath, "00_TemplateResources/Soundtrack");
 	
 	public delegate void TogglePauseEventHandler();
 	

@@ -25,6 +25,7 @@ namespace UnityEngine
 
         internal static bool IsWoken { get; private set; }
         internal static int FrameCount { get; private set; }
+        internal static bool IsConstructing { get; set; }
 
         /// <summary>
         /// Set by Application.Quit: the frame loop should end.

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -97,7 +98,7 @@ namespace UnityEngine
                 }
             }
 
-            var component = (Component)Activator.CreateInstance(type, true);
+            var component = Construct(type);
             component.gameObject = this;
             components.Add(component);
             if (IsLive && component is Behaviour behaviour)
@@ -180,6 +181,24 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Builds a component through its non-public constructor, its type initialized first, as a
+        /// scene load does; Application.dataPath may not be read meanwhile.
+        /// </summary>
+        private static Component Construct(Type type)
+        {
+            Host.IsConstructing = true;
+            try
+            {
+                RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                return (Component)Activator.CreateInstance(type, true);
+            }
+            finally
+            {
+                Host.IsConstructing = false;
+            }
+        }
+
         internal GameObject CloneHierarchy(Dictionary<Object, Object> copies)
         {
             var copy = new GameObject(name, false) { active = active };
@@ -187,7 +206,7 @@ namespace UnityEngine
             copies[transform] = copy.transform;
             foreach (var component in components.Where(c => c != transform))
             {
-                var componentCopy = (Component)Activator.CreateInstance(component.GetType(), true);
+                var componentCopy = Construct(component.GetType());
                 componentCopy.gameObject = copy;
                 copy.components.Add(componentCopy);
                 copies[component] = componentCopy;

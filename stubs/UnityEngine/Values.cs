@@ -171,10 +171,17 @@ namespace UnityEngine
 
     public static class Application
     {
+        private static string assetsFolder;
+
         /// <summary>
-        /// The Assets folder, set by the host.
+        /// The Assets folder, set by the host. As in Unity, reading it while a component is
+        /// constructed (in its field initializers, static ones included) throws.
         /// </summary>
-        public static string dataPath { get; internal set; }
+        public static string dataPath
+        {
+            get => Host.IsConstructing ? throw new UnityException("Application.dataPath cannot be read while a component is constructed: read it in Awake or Start.") : assetsFolder;
+            internal set => assetsFolder = value;
+        }
         public static string streamingAssetsPath => System.IO.Path.Combine(dataPath, "StreamingAssets");
 
         /// <summary>
@@ -188,6 +195,13 @@ namespace UnityEngine
         public static void Quit()
         {
             Host.QuitRequested = true;
+        }
+    }
+
+    public class UnityException : Exception
+    {
+        public UnityException(string message) : base(message)
+        {
         }
     }
 
