@@ -116,10 +116,11 @@ public class Jukebox : MonoBehaviour
 		if (isDone)
 		{
 			Play();
-			// Cleared only after Play, so Update cannot mistake the silent gap during loading for
-			// the end of a track and skip ahead.
-			isLoadingTrack = false;
 		}
+
+		// Cleared only after Play, so Update cannot mistake the silent gap during loading for the
+		// end of a track and skip ahead; after a failed load it moves on to the next track.
+		isLoadingTrack = false;
 	}
 
 	public void Play()
@@ -192,6 +193,7 @@ public class Jukebox : MonoBehaviour
 		isLoadingTrack = true;
 		Stop();
 		var trackUri = new Uri(Path.Combine(TRACKS_FOLDER, AudioTracks[song].Filename));
+		bool isLoaded = false;
 
 		using (UnityWebRequest request = UnityWebRequestMultimedia.GetAudioClip(trackUri, AudioType.MPEG)) 
 		{
@@ -199,19 +201,22 @@ public class Jukebox : MonoBehaviour
 
 			yield return request.SendWebRequest();
 
-			if (request.result == UnityWebRequest.Result.ConnectionError)
+			if (request.result != UnityWebRequest.Result.Success)
 			{
 				Debug.Log(request.error);
 			}
 			else
 			{
+				// The clip it replaces is a runtime asset that nothing else frees.
+				if (_audioSource.clip != null) Destroy(_audioSource.clip);
 				_audioSource.clip = DownloadHandlerAudioClip.GetContent(request);
+				isLoaded = true;
 			}
 		}
 
-		// The callback gets true whether or not the request succeeded; after a connection error
-		// the clip already assigned stays in place.
-		callback.Invoke(true);
+		// The callback gets false when the request failed; the clip already assigned stays in
+		// place but is not played.
+		callback.Invoke(isLoaded);
 	}
 
 	void LoadTrackData()

@@ -46,6 +46,14 @@ namespace UnityEngine
             return Host.SceneComponents().Where(c => c.gameObject.activeInHierarchy).OfType<T>().FirstOrDefault();
         }
 
+        /// <summary>
+        /// Frees an asset made at run time (src/ destroys only audio clips); here the garbage
+        /// collector holds its memory, so there is nothing more to free.
+        /// </summary>
+        public static void Destroy(Object obj)
+        {
+        }
+
         public override string ToString()
         {
             return name;
