@@ -21,7 +21,7 @@ public static class ArgoCsv
     {
         // A missing parent directory is created first; StreamWriter then overwrites any existing
         // file.
-        var containingDirectory = Path.GetDirectoryName(filePath);
+        var containingDirectory = Path.GetDirectoryName(Path.GetFullPath(filePath));
 
         if (!System.IO.Directory.Exists(containingDirectory))
         {

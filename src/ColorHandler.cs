@@ -14,7 +14,11 @@ public class ColorHandler : JsonConverter
         try
         {
             // '#' is prepended because WriteJson stores the hex without it.
-            ColorUtility.TryParseHtmlString($"#{reader.Value}", out var color);
+            if (!ColorUtility.TryParseHtmlString($"#{reader.Value}", out var color))
+            {
+                Debug.LogError($"Failed to parse color {objectType} : {reader.Value}");
+            }
+
             return color;
         }
         catch (Exception e)

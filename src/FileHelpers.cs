@@ -6,7 +6,7 @@ public static class FileHelpers
 {
     public static void WriteToFile(string filePath, string contents)
     {
-        Directory.CreateDirectory(Path.GetDirectoryName(filePath));
+        Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(filePath)));
         File.WriteAllText(filePath, contents);
     }
 

@@ -29,7 +29,7 @@ public class PopulateTracksScrollView : MonoBehaviour
             item.GetComponentsInChildren<TextMeshProUGUI>()[0].text = $"{track}<pos=7%>{_jukeBox.AudioTracks[i].Title}<pos=90%>{_jukeBox.AudioTracks[i].Length}";
             item.transform.SetParent(_contentContainer);
             // Reparenting under a scaled canvas can change the scale, so it is reset to 1.
-            item.transform.localScale = Vector2.one;
+            item.transform.localScale = Vector3.one;
 
             buttons[i] = button;
         }
